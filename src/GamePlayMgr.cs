@@ -520,6 +520,8 @@ public class GamePlayMgr : MonoBehaviour
                     break;
             }
             canSubmitHighScore = false;
+            // The panel was filled by PlayEnd before this win was counted.
+            RefreshCoins();
         }
     }
     
@@ -566,12 +568,12 @@ public class GamePlayMgr : MonoBehaviour
     }
     
     /// <summary>
-    /// Vibrates on win and loss if enabled; the game-over sound plays only on loss, and sound
-    /// defaults to on.
+    /// Vibrates on win and loss if enabled; the game-over sound plays only on loss, and both
+    /// default to on, as the menu's switches show.
     /// </summary>
     private void PlayDynamics(bool isGameOver)
     {
-        if (PlayerPrefs.GetInt(MenuManager.SETTINGS_VIBRATION) == 1)
+        if (PlayerPrefs.GetInt(MenuManager.SETTINGS_VIBRATION, 1) == 1)
         {
         // gulp.. vibrate!        
             Handheld.Vibrate();
@@ -640,7 +642,7 @@ public class GamePlayMgr : MonoBehaviour
         string description = string.Empty;
         description = "New Game on Google Play Store";
 
-        FB.FacebookDelegate responseHandler = PostResult;
+        Facebook.FacebookDelegate responseHandler = PostResult;
         FB.Feed(
             "", //toId
             gameURL, //link

@@ -136,19 +136,19 @@ public class MenuManager : MonoBehaviour
 
 	void OnClickEasy ()
 	{
-		PlayerPrefs.SetInt ("difficulty", (int)difficulty.EASY);
+		PlayerPrefs.SetInt ("difficulty", (int)GamePlayMgr.GAME_DEGREE.BEGINNER);
 		LoadGame ();
 	}
 
 	void OnClickNormal ()
 	{
-		PlayerPrefs.SetInt ("difficulty", (int)difficulty.NORMAL);
+		PlayerPrefs.SetInt ("difficulty", (int)GamePlayMgr.GAME_DEGREE.COMPETENT);
 		LoadGame ();
 	}
 
 	void OnClickHard ()
 	{
-		PlayerPrefs.SetInt ("difficulty", (int)difficulty.HARD);
+		PlayerPrefs.SetInt ("difficulty", (int)GamePlayMgr.GAME_DEGREE.PROFESSIONAL);
 		LoadGame ();
 
 	}
