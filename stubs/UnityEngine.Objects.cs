@@ -270,7 +270,6 @@ namespace UnityEngine
 				{
 					nearest = enter;
 					hitInfo.transform = obj.transform;
-					hitInfo.distance = enter;
 				}
 			}
 			return hitInfo.transform != null;
