@@ -168,17 +168,26 @@ public class Player
 		if (block != null)
 			board[new Vector2(block.m_indexX, block.m_indexY)] = obj.renderer.sharedMaterial.name[0];
 		else if (label != null)
-			text.Append(obj.name).Append(": ").Append(label.text).Append('\n');
+			text.Append(obj.name).Append(": ").Append(label.text).Append(Tint(label.color)).Append('\n');
 		else if (tk2dLabel != null)
 			text.Append(obj.name).Append(": ").Append(tk2dLabel.text).Append('\n');
 		else if (sprite != null)
-			text.Append(obj.name).Append(": ").Append(sprite.spriteName)
-			    .Append(sprite.color.a < 1f ? " " + sprite.color.a.ToString("0.00", CultureInfo.InvariantCulture) : "").Append('\n');
+			text.Append(obj.name).Append(": ").Append(sprite.spriteName).Append(Tint(sprite.color)).Append('\n');
+		else if (obj.tag == "Music")
+			text.Append(obj.name).Append(obj.GetComponent<AudioSource>().mute ? ": muted\n" : ": playing\n");
 		else if (Scenes.Containers.Contains(obj))
 			text.Append(obj.name).Append(": shown\n");
 
 		foreach (GameObject child in Children(obj))
 			Show(child, text, board);
+	}
+
+	/// <summary>The alpha when below 1, " dimmed" for another colour than white, else nothing.</summary>
+	static string Tint(Color color)
+	{
+		if (color.a < 1f)
+			return " " + color.a.ToString("0.00", CultureInfo.InvariantCulture);
+		return color.r < 1f || color.g < 1f || color.b < 1f ? " dimmed" : "";
 	}
 
 	static List<GameObject> Children(GameObject parent)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's scene objects (namespace UnityEngine): GameObject, components,
-// behaviours, the orthographic camera, box raycasts, input and sound. It keeps only the rules in
-// ../shared/DESIGN.md, "The engine stand-in"; the frame loop itself is in UnityEngine.Host.cs.
+// behaviours, the orthographic camera, box raycasts, input and sound. It keeps only the rules that
+// the game's scripts rely on; the frame loop itself is in UnityEngine.Host.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's plain types (namespace UnityEngine): vectors, colours, maths,
 // time, screen, prefs, logging and the application calls that the game's scripts use.
-// It is not the engine; see ../shared/DESIGN.md, "The engine stand-in".
+// It is not the engine: it draws nothing and keeps prefs in playerprefs.txt.
 using System;
 using System.Collections.Generic;
 using System.IO;

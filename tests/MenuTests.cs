@@ -37,13 +37,13 @@ public class MenuTests : Play
 	public void MusicSwitchMutesTheOneMusicObjectAndKeepsTheChoice()
 	{
 		Assert.Contains("musicGraphic: switch_off", Run("press SwitchMusic", "press OnClickSettings"));
-		Assert.True(GameObject.FindWithTag("Music").GetComponent<AudioSource>().mute);
+		Assert.Contains("MusicPrefab: muted\n", Player.Screen());
 
 		Restart();
 		Assert.Single(Host.Objects, o => o.tag == "Music");
-		Assert.True(GameObject.FindWithTag("Music").GetComponent<AudioSource>().mute);
+		Assert.Contains("MusicPrefab: muted\n", Player.Screen());
 		Assert.Contains("musicGraphic: switch_on", Run("press SwitchMusic", "press OnClickSettings"));
-		Assert.False(GameObject.FindWithTag("Music").GetComponent<AudioSource>().mute);
+		Assert.Contains("MusicPrefab: playing\n", Player.Screen());
 		Assert.Equal(1, Pref(MenuManager.SETTINGS_MUSIC));
 	}
 
@@ -162,14 +162,14 @@ public class MenuTests : Play
 		Run("press OnClickNoAds");
 		Assert.Equal(10, Pref("coins_count"));
 		Assert.Equal(1, Pref("no_ads_settings"));
-		Assert.Equal(0.3f, Find<tk2dSlicedSprite>("noAdsGraphic").color.r);
+		Assert.Contains("noAdsGraphic: noAdsGraphic dimmed\n", Player.Screen());
 		Assert.False(Find<BoxCollider>("noAdsContainer").enabled);
 
 		Restart();
-		Assert.Equal(0.3f, Find<TextMesh>("coinsCountNoAds").color.r);
+		Assert.Contains("coinsCountNoAds:  dimmed\n", Player.Screen());
 		Assert.False(Find<BoxCollider>("noAdsContainer").enabled);
 		StartRound();
-		Assert.Equal(0.3f, Find<tk2dSlicedSprite>("noAdsGraphic").color.r);
+		Assert.Contains("noAdsGraphic: noAdsGraphic dimmed\n", Player.Screen());
 		Assert.False(Find<BoxCollider>("noAdsContainer").enabled);
 	}
 }
