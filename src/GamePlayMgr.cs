@@ -106,11 +106,14 @@ public class GamePlayMgr : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Closing the offer wall restarts the rewind prompt with a 3 count, one shorter than the 4
-    /// used after a loss.
+    /// Closing the offer wall that Rewind opened restarts the rewind prompt with a 3 count, one
+    /// shorter than the 4 used after a loss; a wall opened elsewhere restarts nothing.
     /// </summary>
     void HandleonOfferwallClosedEvent ()
     {
+        if (!rewindContainer.activeSelf || IsInvoking("Countdown"))
+            return;
+
         countdown.text = "3";
 
         Invoke("ShowRewind", 2);
@@ -380,7 +383,8 @@ public class GamePlayMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancels the pending countdown first so PlayEnd cannot fire after a paid rewind.
+    /// Cancels the pending countdown first so PlayEnd cannot fire after a paid rewind; the offer
+    /// wall's close, or its absence, starts it again.
     /// </summary>
     public void Rewind()
     {
@@ -417,8 +421,10 @@ public class GamePlayMgr : MonoBehaviour
         }
         else if(coinsCount < rewindCoinCost)
         {
-            // Ads for Rewrind
+            // Ads for Rewrind; with no offer wall to close, the countdown goes on from where it stood
             ShowOfferwall();
+            if (!Supersonic.Agent.isOfferwallAvailable())
+                InvokeRepeating("Countdown", 1f, 1f);
         }
     }
 

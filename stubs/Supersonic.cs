@@ -1,6 +1,7 @@
-// Stand-in for the Supersonic offer wall SDK: the wall is always available; showing it prints
-// that it opened and, as the player closes it at once, raises onOfferwallClosedEvent. It never
-// grants credits: only a caller's own raise of onOfferwallAdCreditedEvent does.
+// Stand-in for the Supersonic offer wall SDK: the wall is available unless a test's own call says
+// otherwise; showing it prints that it opened and, as the player closes it at once, raises
+// onOfferwallClosedEvent. It never grants credits: only a caller's own raise of
+// onOfferwallAdCreditedEvent does.
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +9,9 @@ public class Supersonic
 {
 	public static readonly Supersonic Agent = new Supersonic();
 
-	public bool isOfferwallAvailable() { return true; }
+	public bool OfferwallAvailable = true;
+
+	public bool isOfferwallAvailable() { return OfferwallAvailable; }
 
 	public void showOfferwall()
 	{

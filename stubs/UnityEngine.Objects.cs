@@ -151,6 +151,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Host.CancelInvoke(this); }
+		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 		public void StartCoroutine(IEnumerator routine) { Host.StartCoroutine(this, routine); }
 	}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,14 @@ public class GameTests : Play
 
 		Run("pause", "resume");
 		Assert.Contains("[offerwall] pause\n[offerwall] resume\n", Output.ToString());
+
+		// A wall opened from the no-ads button leaves the running countdown and the ended round alone.
+		Lose();
+		Run("wait 1", "press OnClickNoAds");
+		Assert.Matches("rewindContainer: shown\n(.*\n)?countdown: 1\n", Run("wait 1"));
+		Run("wait 1", "press OnClickNoAds", "wait 5");
+		Assert.DoesNotContain("rewindContainer", Player.Screen());
+		Assert.Single(Regex.Matches(Output.ToString(), @"\[ad\]"));
 	}
 
 	[Fact]
@@ -159,6 +168,14 @@ public class GameTests : Play
 		Assert.Matches("rewindContainer: shown\n(.*\n)?countdown: 3\n", screen);
 		Assert.Equal(3, Pref("coins_count"));
 		Assert.Contains("gameOverTitle: gameover_title", Run("wait 5"));
+
+		// Without an offer wall the countdown goes on to the end.
+		PlayerPrefs.SetInt("coins_count", 0);
+		Supersonic.Agent.OfferwallAvailable = false;
+		Run("press OnClickReplay");
+		Lose();
+		Run("wait 1", "press OnClickRewind");
+		Assert.Contains("gameOverTitle: gameover_title", Run("wait 3"));
 	}
 
 	[Fact]

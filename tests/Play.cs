@@ -29,6 +29,7 @@ public abstract class Play : IDisposable
 	{
 		Console.SetOut(m_console);
 		File.Delete(m_prefs);
+		Supersonic.Agent.OfferwallAvailable = true;
 	}
 
 	/// <summary>The app starts again on the same prefs, as a new run of the program.</summary>
