@@ -105,7 +105,7 @@ public class GamePlayInput : MonoBehaviour {
 								// Mines are laid on the first opened tile, using its position,
 								// before it is checked.
 								if (!MineMapData.Instance.IsCreateMine) {
-										GamePlayMgr.Instance.IniteMine (indexX, indexY);
+										GamePlayMgr.Instance.InitMine (indexX, indexY);
 										CheckCommon (indexX, indexY);
 								} else {
 										CheckCommon (indexX, indexY);

@@ -225,7 +225,7 @@ public class GamePlayMgr : MonoBehaviour
     public void InitMap(int degree)
     {
         m_objectViewer.DestroyObject();
-        MineMapData.Instance.Relese();
+        MineMapData.Instance.Release();
 
         switch(degree)
         {
@@ -253,9 +253,9 @@ public class GamePlayMgr : MonoBehaviour
     }
 
     // input mine idx
-    public void IniteMine(int exclusionX, int exclustionY)
+    public void InitMine(int exclusionX, int exclusionY)
     {
-        MineMapData.Instance.SetExclusionIdx(exclusionX, exclustionY);
+        MineMapData.Instance.SetExclusionIdx(exclusionX, exclusionY);
         MineMapData.Instance.MineSet();
     }
 
@@ -263,7 +263,7 @@ public class GamePlayMgr : MonoBehaviour
     /// Shows the neighbour count of a safe cell and counts it as opened; a value outside 0 to 8
     /// changes no material but is still counted.
     /// </summary>
-    public void OpenNomal(int x,int y)
+    public void OpenNormal(int x,int y)
     {     
         // Adding the number of cubes marked to high score manager!
         highScoreManager.IncrementCubesMarkedCount();
@@ -348,7 +348,7 @@ public class GamePlayMgr : MonoBehaviour
                     break;
             }
         }
-        OpenNomal(x, y);
+        OpenNormal(x, y);
     }
 
     /// <summary>
@@ -421,7 +421,7 @@ public class GamePlayMgr : MonoBehaviour
         }
         else if(coinsCount < rewindCoinCost)
         {
-            // Ads for Rewrind; with no offer wall to close, the countdown goes on from where it stood
+            // Ads for Rewind; with no offer wall to close, the countdown goes on from where it stood
             ShowOfferwall();
             if (!Supersonic.Agent.isOfferwallAvailable())
                 InvokeRepeating("Countdown", 1f, 1f);

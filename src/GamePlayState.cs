@@ -29,7 +29,7 @@ public class GamePlayState : MonoBehaviour
         get { return m_mineFlagCount; }
         set { m_mineFlagCount = value; }
     }
-    public float ElaspsedTime { get { return m_elapsedTime; } }
+    public float ElapsedTime { get { return m_elapsedTime; } }
 
     void Awake()
     {

@@ -85,7 +85,7 @@ public class MineMapData
 	/// <summary>
 	/// Drops the map; MapObjectViewer.DestroyObject must read the old sizes before this runs.
 	/// </summary>
-	public void Relese()
+	public void Release()
 	{
 		m_mapSizeX = 0;
 		m_mapSizeY = 0;
