@@ -23,20 +23,20 @@ public class GamePlayInput : MonoBehaviour {
 
 	public void SetByteInput ()
 	{
-		currentInput = (int)InputType.Byte;
+		currentInput = InputType.Byte;
 		biteTexture.SetSprite ("game_mouth_selected");
 		flagTexture.SetSprite ("game_flag_no_selected");
 	}
 
 	public void SetFlagInput ()
 	{
-		currentInput = (int)InputType.Flag;
+		currentInput = InputType.Flag;
 		biteTexture.SetSprite ("game_mouth_no_selected");
 		flagTexture.SetSprite ("game_flag_selected");
 	}
 
 	private int layerMask;
-	private int currentInput;
+	private InputType currentInput;
 
 	public AudioSource audioSource;
 	public AudioClip[] biteSounds;
@@ -91,7 +91,7 @@ public class GamePlayInput : MonoBehaviour {
 
 				// The action fires on release, and a release that ended a camera drag is not taken
 				// as a tap.
-				if (Input.GetMouseButtonUp (0) && currentInput == (int)InputType.Byte && !dragCamera.GetCameraDragged ()) {
+				if (Input.GetMouseButtonUp (0) && currentInput == InputType.Byte && !dragCamera.GetCameraDragged ()) {
 						Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 						
 						RaycastHit hit;
@@ -112,7 +112,7 @@ public class GamePlayInput : MonoBehaviour {
 								}
 								
 						}
-				} else if (Input.GetMouseButtonUp (0) && currentInput == (int)InputType.Flag && !dragCamera.GetCameraDragged ()) {
+				} else if (Input.GetMouseButtonUp (0) && currentInput == InputType.Flag && !dragCamera.GetCameraDragged ()) {
 						Ray ray = Camera.main.camera.ScreenPointToRay (Input.mousePosition);
 						RaycastHit hit;
 			

@@ -645,10 +645,8 @@ public class GamePlayMgr : MonoBehaviour
     
     void PostFacebook(FBResult result)
     {
-        string description = string.Empty;
-        description = "New Game on Google Play Store";
+        string description = "New Game on Google Play Store";
 
-        Facebook.FacebookDelegate responseHandler = PostResult;
         FB.Feed(
             "", //toId
             gameURL, //link
@@ -661,7 +659,7 @@ public class GamePlayMgr : MonoBehaviour
             "",//actionLink
             "",//reference
             null, // properties
-            responseHandler
+            PostResult
             );
     }
 
@@ -726,9 +724,7 @@ public class GamePlayMgr : MonoBehaviour
     {
         Debug.Log("showOfferWall");
 
-        bool isOfferWallAvailable = Supersonic.Agent.isOfferwallAvailable();
-        
-        if(isOfferWallAvailable == true)
+        if(Supersonic.Agent.isOfferwallAvailable())
         {
             Supersonic.Agent.showOfferwall();
         }

@@ -61,9 +61,9 @@ public class MapObjectViewer : MonoBehaviour
 		int sizeX = MineMapData.Instance.MapSizeX;
 		int sizeY = MineMapData.Instance.MapSizeY;
 
-        float aspectFlow = 1f - (0.5f - (float)Screen.width / (float)Screen.height);
-		m_XsizeHalf = (float)sizeX * 0.5f - 0.5f;
-		m_YsizeHalf = (float)sizeY * 0.5f - 0.5f;
+        float aspectFlow = 1f - (0.5f - (float)Screen.width / Screen.height);
+		m_XsizeHalf = sizeX * 0.5f - 0.5f;
+		m_YsizeHalf = sizeY * 0.5f - 0.5f;
 		m_viewObjects = new GameObject[sizeY][];
 
 		for (int y = 0; y < sizeY; ++y)
@@ -92,7 +92,7 @@ public class MapObjectViewer : MonoBehaviour
 
 		inst.renderer.sharedMaterial = m_mineViewMat[(int)MAT_STATE.CLOSE];
 		inst_trs.parent = m_myTrs;
-		inst_trs.localPosition = new Vector3(((float)x - m_XsizeHalf), ((float)y - m_YsizeHalf), -1f);
+		inst_trs.localPosition = new Vector3(x - m_XsizeHalf, y - m_YsizeHalf, -1f);
 		inst_trs.localRotation = Quaternion.identity;
 		inst_trs.localScale = Vector3.one;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Facebook;
 
 /// <summary>
 /// Drives the main menu scene: difficulty choice, popups, settings switches, high score and badge
@@ -191,24 +190,21 @@ public class MenuManager : MonoBehaviour
 
 	private void PostFacebook (FBResult result)
 	{
-		string feedTitle = string.Empty;
-		feedTitle = "New Game on Google Play Store";
+		string feedTitle = "New Game on Google Play Store";
 
-		FacebookDelegate previewCallback = PostResult;
-
-		// Empty strings fill the optional Feed parameters; previewCallback only logs the outcome.
+		// Empty strings fill the optional Feed parameters; PostResult only logs the outcome.
 		FB.Feed (string.Empty, gameURL, 
 		         feedTitle, 
 		         "Eat all the Doughnuts and watch out for the evil broccoli! Play Now!", 
 		         string.Empty, 
 		         "http://i.imgur.com/2MUccbq.png", 
-		         string.Empty, string.Empty, string.Empty, string.Empty, null, previewCallback);
+		         string.Empty, string.Empty, string.Empty, string.Empty, null, PostResult);
 	}
 
 	private void PostResult (FBResult result)
 	{
 		// Error is null or empty on success, so this logs a blank error on a successful post.
-		UnityEngine.Debug.Log ("Post Result: " + result.Error);
+		Debug.Log ("Post Result: " + result.Error);
 	}
 
 	void OnMoreGames ()
@@ -227,8 +223,7 @@ public class MenuManager : MonoBehaviour
 		Debug.Log ("showOfferWall");
 		// The offer wall is shown only when the SDK reports it available; otherwise the tap does
 		// nothing visible.
-		var isAvailable = Supersonic.Agent.isOfferwallAvailable ();
-		if (isAvailable) {
+		if (Supersonic.Agent.isOfferwallAvailable ()) {
 			Debug.Log ("available");
 			Supersonic.Agent.showOfferwall ();
 		}

@@ -43,8 +43,7 @@ public class UIGameState : MonoBehaviour
 	/// </summary>
 	public int GetTimeCount()
 	{
-		int time = int.Parse(m_timeCount.text);
-		return time;
+		return int.Parse(m_timeCount.text);
 	}
     #endregion
 }
