@@ -509,17 +509,17 @@ public class GamePlayMgr : MonoBehaviour
             int diff = PlayerPrefs.GetInt("difficulty");
             switch(diff)
             {
-                case 0:
+                case (int)GAME_DEGREE.BEGINNER:
                 // Easy Mode Win
                     highScoreManager.IncrementEasyWinCount();
                     highScoreManager.SetNewEasyHighscore(gameTime);
                     break;
-                case 1:
+                case (int)GAME_DEGREE.COMPETENT:
                 // Normal Win
                     highScoreManager.IncrementNormalWinCount();
                     highScoreManager.SetNewNormalHighscore(gameTime);
                     break;
-                case 2:
+                case (int)GAME_DEGREE.PROFESSIONAL:
                 // Hard Win
                     highScoreManager.IncrementHardWinCount();
                     highScoreManager.SetNewHardHighscore(gameTime);
